@@ -1,0 +1,12 @@
+namespace ClassHub.Models
+{
+    public class Request
+    {
+        public int Id { get; set; }
+        public int cid { get; set; }
+        public int uid { get; set; }
+
+        public virtual Class Class { get; set; }
+        public virtual User User { get; set; }
+    }
+}
