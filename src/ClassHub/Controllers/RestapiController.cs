@@ -545,7 +545,7 @@ namespace ClassHub.Controllers.Api
 
 
 
-        public string requestToJoin([FromBody]int classId, [FromBody]int userId)
+        public string requestToJoin([FromBody]int classId, int userId)
         {
             //Retrieves information on whether class exists
             Class requestedClass = classHandler.getClassInfo(classId);

@@ -13,10 +13,46 @@ namespace ClassHub.Models
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
             modelBuilder.Entity<Activity>()
-                .HasOptional(p => p.Comments)
-                .WithMany()
+                .HasMany(p => p.Comments)
+                .WithRequired(p => p.Activity)
+                .HasForeignKey(p => p.act)
                 .WillCascadeOnDelete(true);
-            throw new UnintentionalCodeFirstException();
+            modelBuilder.Entity<Class>()
+                .HasRequired(p => p.User)
+                .WithMany(p => p.Classes)
+                .HasForeignKey(p => p.instructor);
+            modelBuilder.Entity<Activity>()
+                .HasRequired(p => p.Class)
+                .WithMany(p => p.Activities)
+                .HasForeignKey(p => p.cid);
+            modelBuilder.Entity<Comment>()
+                .HasRequired(p => p.User)
+                .WithMany(p => p.Comments)
+                .HasForeignKey(p => p.uid);
+            modelBuilder.Entity<Enrollment>()
+                .HasRequired(p => p.User)
+                .WithMany(p => p.Enrollments)
+                .HasForeignKey(p => p.uid);
+            modelBuilder.Entity<Enrollment>()
+                .HasRequired(p => p.Class)
+                .WithMany(p => p.Enrollments)
+                .HasForeignKey(p => p.cid);
+            modelBuilder.Entity<Instructor>()
+                .HasRequired(p => p.User)
+                .WithMany(p => p.Instructors)
+                .HasForeignKey(p => p.uid);
+            modelBuilder.Entity<Instructor>()
+                .HasRequired(p => p.Class)
+                .WithMany(p => p.Instructors)
+                .HasForeignKey(p => p.cid);
+            modelBuilder.Entity<Request>()
+                .HasRequired(p => p.User)
+                .WithMany(p => p.Requests)
+                .HasForeignKey(p => p.uid);
+            modelBuilder.Entity<Request>()
+                .HasRequired(p => p.Class)
+                .WithMany(p => p.Requests)
+                .HasForeignKey(p => p.cid);
         }
 
         public DbSet<Activity> Activities { get; set; }

@@ -1,0 +1,10 @@
+-- The tables that dbEntities maps, for a fresh SQLite database.
+CREATE TABLE "Users" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "fname" TEXT NOT NULL, "lname" TEXT NOT NULL, "email" TEXT NOT NULL, "type" TEXT NOT NULL, "password" TEXT NOT NULL, "create" DATETIME);
+CREATE TABLE "Classes" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "name" TEXT, "instructor" INTEGER NOT NULL REFERENCES "Users" ("Id"), "dept" TEXT, "institution" TEXT, "desc" TEXT, "created" DATETIME NOT NULL);
+CREATE TABLE "Activities" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "cid" INTEGER NOT NULL REFERENCES "Classes" ("Id"), "heading" TEXT, "desc" TEXT, "create_date" DATETIME NOT NULL, "submission_date" TEXT, "time_deadline" TEXT, "type" TEXT, "file_url" TEXT);
+CREATE TABLE "Comments" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "uid" INTEGER NOT NULL REFERENCES "Users" ("Id"), "act" INTEGER NOT NULL REFERENCES "Activities" ("Id"), "comment1" TEXT, "created" DATETIME NOT NULL);
+CREATE TABLE "Enrollments" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "uid" INTEGER NOT NULL REFERENCES "Users" ("Id"), "cid" INTEGER NOT NULL REFERENCES "Classes" ("Id"), "notifications" INTEGER NOT NULL, "date" DATETIME NOT NULL);
+CREATE TABLE "Instructors" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "uid" INTEGER NOT NULL REFERENCES "Users" ("Id"), "cid" INTEGER NOT NULL REFERENCES "Classes" ("Id"), "notifications" INTEGER NOT NULL);
+CREATE TABLE "Requests" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "cid" INTEGER NOT NULL REFERENCES "Classes" ("Id"), "uid" INTEGER NOT NULL REFERENCES "Users" ("Id"));
+CREATE TABLE "DailyVisitors" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "count" INTEGER NOT NULL, "date" DATETIME NOT NULL);
+CREATE TABLE "EstimatedVisits" ("Id" INTEGER PRIMARY KEY AUTOINCREMENT, "count" INTEGER, "month" DATETIME NOT NULL);

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="ClassHub.WebApiApplication" Language="C#" %>

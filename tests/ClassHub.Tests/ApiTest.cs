@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Web.Http;
+using ClassHub;
+using Newtonsoft.Json.Linq;
+using System.Data.SQLite;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ClassHub.Tests
+{
+    // Each test gets a fresh SQLite database made from the shipped schema, and calls the service
+    // through WebApiConfig's routes on an in-memory HttpServer.
+    public abstract class ApiTest
+    {
+        readonly HttpClient client;
+
+        protected ApiTest()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "classhub-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            AppDomain.CurrentDomain.SetData("DataDirectory", dir);
+            using (SQLiteConnection connection = new SQLiteConnection("Data Source=" + Path.Combine(dir, "ClassHub.db")))
+            {
+                connection.Open();
+                SQLiteCommand command = connection.CreateCommand();
+                command.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ClassHub.sql"));
+                command.ExecuteNonQuery();
+            }
+            HttpConfiguration config = new HttpConfiguration();
+            WebApiConfig.Register(config);
+            config.IncludeErrorDetailPolicy = IncludeErrorDetailPolicy.Always;
+            client = new HttpClient(new HttpServer(config)) { BaseAddress = new Uri("http://localhost/api/restapi/") };
+        }
+
+        protected string Send(HttpMethod method, string url, object body = null)
+        {
+            HttpRequestMessage request = new HttpRequestMessage(method, url);
+            if (body != null)
+            {
+                request.Content = new StringContent(JToken.FromObject(body).ToString(), Encoding.UTF8, "application/json");
+            }
+            HttpResponseMessage response = client.SendAsync(request).Result;
+            string text = response.Content == null ? "" : response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.IsSuccessStatusCode, text);
+            return text;
+        }
+
+        protected JObject Post(string url, object body = null)
+        {
+            return JObject.Parse(Send(HttpMethod.Post, url, body));
+        }
+
+        protected string PostText(string url, object body = null)
+        {
+            return JToken.Parse(Send(HttpMethod.Post, url, body)).ToString();
+        }
+
+        protected int SignUp(string email, string type)
+        {
+            Assert.Equal("YES", PostText("signup", new { fname = "Anna", lname = "Smith", email = email, type = type, password = "secret" }));
+            return (int)JObject.Parse(Send(HttpMethod.Get, "login?email=" + email + "&pass=secret"))["user"]["uid"];
+        }
+
+        // A teacher with one class; returns the class id
+        protected int NewClass(int teacher)
+        {
+            Assert.Equal("YES", PostText("addClass", new { name = "Algebra", instructor = teacher, dept = "Math", institution = "Uni", desc = "Numbers" }));
+            return (int)Post("getTeacherClasses", teacher)["classes"][0]["cid"];
+        }
+    }
+}
