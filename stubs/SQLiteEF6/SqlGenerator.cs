@@ -88,9 +88,9 @@ namespace SQLiteEF6
                     return modification ? column : Quote(((DbVariableReferenceExpression)p.Instance).VariableName) + "." + column;
                 case DbExpressionKind.Function:
                     DbFunctionExpression f = (DbFunctionExpression)e;
-                    if (f.Function.NamespaceName == "Edm" && f.Function.Name == "Contains")
+                    if (f.Function.NamespaceName == "Edm" && f.Function.Name == "IndexOf")
                     {
-                        return "(instr(" + Sql(f.Arguments[0]) + ", " + Sql(f.Arguments[1]) + ") > 0)";
+                        return "instr(" + Sql(f.Arguments[1]) + ", " + Sql(f.Arguments[0]) + ")";
                     }
                     throw new NotSupportedException("SQLite stand-in: function " + f.Function.FullName);
                 case DbExpressionKind.Scan:

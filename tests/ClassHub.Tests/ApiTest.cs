@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Text;
 using System.Web.Http;
 using ClassHub;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Data.SQLite;
 using Xunit;
@@ -41,7 +42,7 @@ namespace ClassHub.Tests
             HttpRequestMessage request = new HttpRequestMessage(method, url);
             if (body != null)
             {
-                request.Content = new StringContent(JToken.FromObject(body).ToString(), Encoding.UTF8, "application/json");
+                request.Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
             }
             HttpResponseMessage response = client.SendAsync(request).Result;
             string text = response.Content == null ? "" : response.Content.ReadAsStringAsync().Result;
@@ -70,6 +71,30 @@ namespace ClassHub.Tests
         {
             Assert.Equal("YES", PostText("addClass", new { name = "Algebra", instructor = teacher, dept = "Math", institution = "Uni", desc = "Numbers" }));
             return (int)Post("getTeacherClasses", teacher)["classes"][0]["cid"];
+        }
+
+        // A content activity in the class; returns the activity id
+        protected int NewActivity(int classId)
+        {
+            Assert.Equal("YES", PostText("addActivity", new { cid = classId, heading = "Week 1", desc = "Read it", type = "Content" }));
+            return (int)Post("getClass/" + classId)["classData"]["content"][0]["activityId"];
+        }
+
+        // A student who asked to join the class and, when accepted, is enrolled; returns the student id
+        protected int NewStudent(int classId, bool accepted)
+        {
+            int student = SignUp("s@x.io", "Student");
+            Assert.Equal("Success", PostText("requestToJoin?userId=" + student, classId));
+            if (accepted)
+            {
+                Assert.Equal("accepted", PostText("processRequest?classId=" + classId + "&userId=" + student, 1));
+            }
+            return student;
+        }
+
+        protected int UserStatus(int userId, int classId)
+        {
+            return (int)JObject.Parse(Send(HttpMethod.Get, "getClassByUser?userId=" + userId + "&classId=" + classId))["userStatus"];
         }
     }
 }
