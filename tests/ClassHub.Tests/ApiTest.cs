@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Web.Http;
@@ -78,6 +79,13 @@ namespace ClassHub.Tests
         {
             Assert.Equal("YES", PostText("addActivity", new { cid = classId, heading = "Week 1", desc = "Read it", type = "Content" }));
             return (int)Post("getClass/" + classId)["classData"]["content"][0]["activityId"];
+        }
+
+        // A comment by the user on the activity; returns the comment id
+        protected int NewComment(int activityId, int userId)
+        {
+            Assert.Equal("success", PostText("addComment?activityId=" + activityId + "&userId=" + userId, "Welcome"));
+            return (int)Post("getActivity", activityId)["activity"]["comments"].Last()["commentId"];
         }
 
         // A student who asked to join the class and, when accepted, is enrolled; returns the student id

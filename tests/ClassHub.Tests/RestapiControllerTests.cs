@@ -32,11 +32,11 @@ namespace ClassHub.Tests
             int cid = NewClass(teacher);
             int act = NewActivity(cid);
             int student = NewStudent(cid, true);
-            Assert.Equal("success", PostText("addComment?activityId=" + act + "&userId=" + teacher, "Welcome"));
-            Assert.Equal("success", PostText("addComment?activityId=" + act + "&userId=" + student, "Thanks"));
+            NewComment(act, teacher);
+            NewComment(act, student);
             JToken activity = Post("getActivity", act)["activity"];
             Assert.Equal("Week 1", (string)activity["heading"]);
-            Assert.Equal(new[] { "Welcome:Teacher", "Thanks:Student" }, activity["comments"].Select(c => c["comment"] + ":" + c["userType"]));
+            Assert.Equal(new[] { "Welcome:Teacher", "Welcome:Student" }, activity["comments"].Select(c => c["comment"] + ":" + c["userType"]));
         }
 
         [Fact]
@@ -84,8 +84,7 @@ namespace ClassHub.Tests
         {
             int teacher = SignUp("t@x.io", "Teacher");
             int act = NewActivity(NewClass(teacher));
-            PostText("addComment?activityId=" + act + "&userId=" + teacher, "Welcome");
-            int comment = (int)Post("getActivity", act)["activity"]["comments"][0]["commentId"];
+            int comment = NewComment(act, teacher);
             Assert.Equal("\"deleted\"", Send(HttpMethod.Delete, "deleteActivity/" + act, teacher));
             Assert.Equal(JValue.CreateNull(), Post("getActivity", act)["activity"]);
             Assert.Equal("", PostText("deleteComment/" + comment, teacher));
@@ -96,8 +95,7 @@ namespace ClassHub.Tests
         {
             int teacher = SignUp("t@x.io", "Teacher");
             int act = NewActivity(NewClass(teacher));
-            PostText("addComment?activityId=" + act + "&userId=" + teacher, "Welcome");
-            int comment = (int)Post("getActivity", act)["activity"]["comments"][0]["commentId"];
+            int comment = NewComment(act, teacher);
             Assert.Equal("success", PostText("deleteComment/" + comment, teacher));
             Assert.Empty(Post("getActivity", act)["activity"]["comments"]);
         }
@@ -109,8 +107,7 @@ namespace ClassHub.Tests
             int cid = NewClass(teacher);
             int act = NewActivity(cid);
             int student = NewStudent(cid, true);
-            PostText("addComment?activityId=" + act + "&userId=" + teacher, "Welcome");
-            int comment = (int)Post("getActivity", act)["activity"]["comments"][0]["commentId"];
+            int comment = NewComment(act, teacher);
             Assert.Equal("\"wrong user\"", Send(HttpMethod.Delete, "deleteActivity/" + act, student));
             Assert.Equal("failure", PostText("deleteComment/" + comment, student));
             Assert.Single(Post("getActivity", act)["activity"]["comments"]);
