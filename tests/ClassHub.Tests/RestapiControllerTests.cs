@@ -147,10 +147,13 @@ namespace ClassHub.Tests
             JToken t = JObject.Parse(Send(HttpMethod.Get, "login?email=t@x.io&pass=secret"))["user"];
             Assert.Equal("Teacher", (string)t["type"]);
             Assert.Equal(cid, (int)t["classes"].Single()["cid"]);
+            Assert.Null(t["password"]);
+            Assert.DoesNotContain(new Models.dbEntities().Users, u => u.password == "secret");
             JToken s = JObject.Parse(Send(HttpMethod.Get, "login?email=s@x.io&pass=secret"))["user"];
             Assert.Equal(student, (int)s["uid"]);
             Assert.Equal("Algebra", (string)s["classes"].Single()["name"]);
             Assert.Equal(-1, (int)JObject.Parse(Send(HttpMethod.Get, "login?email=t@x.io&pass=wrong"))["user"]["uid"]);
+            Assert.Equal(-1, (int)JObject.Parse(Send(HttpMethod.Get, "login?email=t@x.io&pass="))["user"]["uid"]);
         }
 
         [Fact]
@@ -234,6 +237,7 @@ namespace ClassHub.Tests
             int user = SignUp("t@x.io", "Teacher");
             Assert.Equal("YES", PostText("updateProfile", new { Id = user, fname = "Maria", lname = "Jones", password = "new" }));
             Assert.Equal("Maria", (string)JObject.Parse(Send(HttpMethod.Get, "login?email=t@x.io&pass=new"))["user"]["fname"]);
+            Assert.NotEqual("new", new Models.UserDbHandler().getUserInfo(user).password);
             Assert.Equal("NO", PostText("updateProfile", new { Id = 99, fname = "Maria", lname = "Jones", password = "new" }));
         }
 

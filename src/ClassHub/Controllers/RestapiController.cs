@@ -361,7 +361,7 @@ namespace ClassHub.Controllers.Api
                         .Select(x => new { cid = x.Id, name = x.name , description = x.desc, dept = x.dept, institution = x.institution});
                        
                     
-                    var lt = new { uid = user.Id, type = user.type, classes = teacherClasses, fname = user.fname, lname = user.lname, email = user.email, password = user.password };
+                    var lt = new { uid = user.Id, type = user.type, classes = teacherClasses, fname = user.fname, lname = user.lname, email = user.email };
                     return Request.CreateResponse(HttpStatusCode.OK, new { user = lt });
 
                 }
@@ -376,7 +376,7 @@ namespace ClassHub.Controllers.Api
                         retrieveUserEnrollments.Add(new { cid = item.cid, name = loginHandler.getClassName(item.cid), notifications = item.notifications, description = item.Class.desc, institution = item.Class.institution, dept = item.Class.dept });
                     }
 
-                    var ls = new { uid = user.Id, type = user.type, classes = retrieveUserEnrollments, fname = user.fname, lname = user.lname, email = user.email, password = user.password };
+                    var ls = new { uid = user.Id, type = user.type, classes = retrieveUserEnrollments, fname = user.fname, lname = user.lname, email = user.email };
                     return Request.CreateResponse(HttpStatusCode.OK, new { user = ls });
                 }
             }

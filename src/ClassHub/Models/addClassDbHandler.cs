@@ -5,19 +5,21 @@ namespace ClassHub.Models
 {
     public class addClassDbHandler
     {
-        private static dbEntities db = new dbEntities();
         public static int add(int id, string name, string i, string d, string desc, DateTime dt)
         {
-            Class a = new Class();
-            a.Id = id;
-            a.name = name;
-            a.instructor = id;
-            a.dept = d;
-            a.institution = i;
-            a.desc = desc;
-            a.created = dt;
-            db.Classes.Add(a);
-            return db.SaveChanges();
+            using (dbEntities db = new dbEntities())
+            {
+                Class a = new Class();
+                a.Id = id;
+                a.name = name;
+                a.instructor = id;
+                a.dept = d;
+                a.institution = i;
+                a.desc = desc;
+                a.created = dt;
+                db.Classes.Add(a);
+                return db.SaveChanges();
+            }
         }
     }
 }

@@ -16,7 +16,7 @@ namespace ClassHub.Models
         */
         public User login(string e, string pass)
         {
-            List<User> users = db.Users.Where(x => (x.email.Equals(e) && x.password.Equals(pass))).ToList();
+            List<User> users = db.Users.Where(x => x.email.Equals(e)).ToList().Where(x => PasswordHasher.verify(pass, x.password)).ToList();
             if(users!=null && users.Count>0){
                 return users[0];
             }
@@ -48,6 +48,7 @@ namespace ClassHub.Models
         public bool signup(User u)
         {
             u.create = DateTime.Today;
+            u.password = PasswordHasher.hash(u.password);
             if (checkEmail(u.email))
             {
                 return false;

@@ -38,7 +38,7 @@ namespace ClassHub.Models
                 {
                     user.fname = f;
                     user.lname = l;
-                    user.password = p;
+                    user.password = PasswordHasher.hash(p);
                     db.Users.Attach(user);
                     var entry = db.Entry(user);
                     entry.Property(x => x.fname).IsModified = true;
@@ -69,7 +69,7 @@ namespace ClassHub.Models
                 user.fname = f;
                 user.lname = l;
                 user.email = e;
-                user.password = p;
+                user.password = PasswordHasher.hash(p);
                 db.Users.Attach(user);
                 var entry = db.Entry(user);
                 entry.Property(x => x.fname).IsModified = true;
