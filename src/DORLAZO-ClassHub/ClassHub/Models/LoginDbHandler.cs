@@ -48,11 +48,11 @@ namespace ClassHub.Models
         public bool signup(User u)
         {
             u.create = DateTime.Today;
-            u.password = PasswordHasher.hash(u.password);
             if (checkEmail(u.email))
             {
                 return false;
             }
+            u.password = PasswordHasher.hash(u.password);
             db.Users.Add(u);
             db.SaveChanges();
             return true;
