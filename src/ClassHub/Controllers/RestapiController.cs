@@ -455,7 +455,7 @@ namespace ClassHub.Controllers.Api
             dynamic activity;
 
             //Get data from Json
-            activity = (JObject)jsonData;
+            activity = jsonData;
 
             //Converts JObject into Activity
             Activity a = activity.ToObject<Activity>();
@@ -598,7 +598,7 @@ namespace ClassHub.Controllers.Api
             //Parses through specific json sent by post request and creates class
             dynamic cObj;
 
-            cObj = (JObject)jsonData;
+            cObj = jsonData;
             Class c = cObj.ToObject<Class>();
             ClassDbHandler ch = new ClassDbHandler();
 
